@@ -9,7 +9,6 @@ namespace MyNamespace
     {
         public static void TestExpanded() { throw new NotImplementedException("issue 5"); }
         public static bool AssignmentOp(string s2) { throw new NotImplementedException("issue 5"); }
-        public static bool AFunction(ref string st, int zI) { throw new NotImplementedException("issue 5"); }
         public static bool Assignment(ref string st, ref int zI) { throw new NotImplementedException("issue 5"); }
         public static bool Constant(ref string st, int zI) { throw new NotImplementedException("issue 5"); }
         public static bool Primitive(ref string st, int zI) { throw new NotImplementedException("issue 5"); }
