@@ -84,7 +84,7 @@ namespace MyNamespace
 		{
 			//Comparison  <,<=,==,>=,>,a=b, a<>b
 
-			int i = MultiID.CompSI(x, y);
+			int i = MultiID.CompSI(y, x);
 
 			bool test;
 
