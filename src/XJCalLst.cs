@@ -25,8 +25,8 @@ namespace MyNamespace
 		// static attributes:
 		public static bool swapped;    // for sorting a matrix
 		/// <summary>
-		/// Counts the leaves VisitPerm has reached since the last InitPerm; DeterminantMul takes
-		/// each term's sign from it, so it must start at zero for every determinant.
+		/// Counts the leaves VisitPerm has reached since the last InitPerm; DeterminantMul shows
+		/// it as the term's number in debug mode.
 		/// </summary>
 		public static int countPerm;
 		/// <summary>
@@ -3168,12 +3168,15 @@ namespace MyNamespace
 		public static void DeterminantMul(MultiJ x, MultiSI z)
 			{
 			MultiSI c = new MultiSI();
-			// The sign comes from countPerm mod 4: remainders 0 and 1 give plus and 2 and 3 give
-			// minus, so leaves run +, -, -, +. For n = 2 the leaves are [1, 2] then [2, 1], giving
-			// x00*x11 - x01*x10.
-			Math.DivRem(countPerm, 4, out int ir);
+			// The sign is the permutation's parity: minus for an odd count of pairs out of order.
+			// For n = 2 the leaves are [1, 2] then [2, 1], giving x00*x11 - x01*x10.
+			int ir = 0;
+			for(int i1=0; i1<vPerm.Length; i1++)
+				for(int i2=i1+1; i2<vPerm.Length; i2++)
+					if(vPerm[i1] > vPerm[i2])
+						ir++;
 			c &= MultiID.sOne;
-			if(ir > 1)
+			if((ir & 1) == 1)
 				c.S = true;
 			int itot = vPerm.Length;
 			// In debug mode the leaf number, the permutation and its sign are printed before the
