@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+namespace MyNamespace.Tests
+{
+    public class FileTests
+    {
+        static string TempFile(string name, string text)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "nnx" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string f = Path.Combine(dir, name);
+            File.WriteAllText(f, text);
+            return f;
+        }
+
+        static void Click(string handler)
+        {
+            Prog.Ui(() => Prog.Click(Global.objRunForm, handler));
+        }
+
+        [Fact]
+        public void CodeFileRunsAGoUpToLoopAndIf()
+        {
+            string f = TempFile("loop.txt", "@Echo Off\nRem sum of 1 to 5\nn = 0; s = 0\nloop:\nn = n + 1\n" +
+                "s = s + n\nIF n < 5 THEN GOUPTO loop\nIF s == 15 THEN r = 1 ELSE r = 2\n");
+            string output = Prog.Run("Run(\"" + f + "\")");
+            Directory.Delete(Path.GetDirectoryName(f), true);
+            Assert.Contains("Running code file", output);
+            Assert.Equal("5", Prog.Value("n"));
+            Assert.Equal("15", Prog.Value("s"));
+            Assert.Equal("1", Prog.Value("r"));
+        }
+
+        [Fact]
+        public void SaveAllRestartRestoreAllBringsNumbersBack()
+        {
+            Prog.Run("M = {12345678901234567890, 2; 3, -4}; N = -98765432109876543210123; BaseO(16)");
+            string m = Prog.Value("M"), n = Prog.Value("N");
+            try
+            {
+                Click("buttonSaveAll_Click");
+                Click("menuItemRestart_Click");
+                Prog.Ui(() =>
+                {
+                    int i;
+                    Common.LFind("N", out i);
+                    Assert.Equal(0, i);
+                    Assert.Equal(10, MultiID.baseO);
+                });
+                Click("buttonRestoreAll_Click");
+                Assert.Equal(16, MultiID.baseO);
+                Assert.Equal(m, Prog.Value("M"));
+                Assert.Equal(n, Prog.Value("N"));
+            }
+            finally
+            {
+                Prog.Run("BaseO(10)");
+            }
+        }
+
+        [Fact]
+        public void LoggingCopiesOutputToTheClearedLogFile()
+        {
+            string log = Path.Combine(Environment.CurrentDirectory, Global.pName + "Log.txt");
+            File.WriteAllText(log, "old session");
+            Click("buttonClearLogFile_Click");
+            Click("buttonLog_Click");
+            Assert.True(MultiID.logg);
+            Prog.Run("Lg = 777 * 3");
+            Click("buttonLog_Click");
+            Assert.False(MultiID.logg);
+            string text = File.ReadAllText(log);
+            Assert.DoesNotContain("old session", text);
+            Assert.Contains("Lg = 777 * 3", text);
+            Assert.Contains("Closed", text);
+        }
+
+        [Fact]
+        public void CommandLineStartRunsTheFileNamedFirst()
+        {
+            string f = TempFile("start.txt", "cl = 41 + 1\n");
+            string output = null;
+            // What RunForm.Run does with Global.command, on the open run window
+            Prog.Ui(() =>
+            {
+                Global.command = " " + f + " clx = cl * 2";
+                Global.parmsDone = false;
+                int n = Global.runTextOut.Text.Length;
+                object[] args = { null };
+                typeof(RunForm).GetMethod("GetParms", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+                string st = (string)args[0];
+                Global.objRunForm.Calculate(ref st);
+                output = Global.runTextOut.Text.Substring(n);
+                Global.command = "";
+            });
+            Directory.Delete(Path.GetDirectoryName(f), true);
+            Assert.True(Global.parmsDone);
+            Assert.Contains("Running code file \"" + f + "\"", output);
+            Assert.Equal("42", Prog.Value("cl"));
+            Assert.Equal("84", Prog.Value("clx"));
+        }
+    }
+}
