@@ -48,8 +48,10 @@ namespace MyNamespace
 
 // Output: the overloads without a target write to outS and, while logging, to outL
 
+        // What reaches the run window also reaches the log while logging is on
         static void Put(RichTextBox outB, StreamWriter outF, string st)
         {
+            if (outF == null && logg && outB != null && outB == outS) outF = outL;
             if (outB != null) outB.AppendText(st);
             if (outF != null) outF.Write(st);
         }

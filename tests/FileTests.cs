@@ -75,6 +75,7 @@ namespace MyNamespace.Tests
             string text = File.ReadAllText(log);
             Assert.DoesNotContain("old session", text);
             Assert.Contains("Lg = 777 * 3", text);
+            Assert.Contains("Lg = 2331", text);
             Assert.Contains("Closed", text);
         }
 
