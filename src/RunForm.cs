@@ -1025,6 +1025,7 @@ this.ResumeLayout(false);
 		  if (Common.tQuitReq) {
 			  Common.tQuitReq = false;
 			  TotalQuit();
+			  return; // DoEvents below would swallow the quit message of a total quit
 		  }
 			// DoEvents runs once a second so queued messages are handled, including the tQuitReq
 			// request checked just above.
