@@ -185,7 +185,7 @@ namespace MyNamespace
                 // The whole statement is an expression, so Fac(30) + 1 works as well as Fac(30);
                 // it is evaluated apart from the top, which it may also name
                 Common.InitNAdd(1, "Fn-tI", out tI);
-                if(!Expression(ref st, tI)) Common.ReportSin("Expression expected: |", ref st);
+                if(!Expression(ref st, tI)) { if(!MultiID.muAbort) Common.ReportSin("Expression expected: |", ref st); }
                 else SetToII(tI, zI);
                 Common.LDelete(tI);
                 Common.noChange = false;

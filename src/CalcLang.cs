@@ -110,7 +110,7 @@ namespace MyNamespace
                 int tI = NewTemp("Assignment-tI");
                 if (!Expression(ref st, tI))
                 {
-                    Common.ReportSin("Expression expected: |", ref st); // silent after a message
+                    if (!MultiID.muAbort) Common.ReportSin("Expression expected: |", ref st); // silent after a message or an abort
                     Common.LDelete(tI);
                 }
                 else if (plain)

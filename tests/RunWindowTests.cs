@@ -32,13 +32,20 @@ namespace MyNamespace.Tests
         }
 
         [Fact]
-        public void AbortStopsALongFactorialAndTheNextCommandRuns()
+        public void StatusAndAbortDuringALongFactorialThenTheNextCommandRuns()
         {
             string output = null;
             Prog.Ui(() =>
             {
-                var t = new Timer { Interval = 500 };
-                t.Tick += (s, e) => { t.Stop(); Prog.Click(Global.objRunForm, "buttonAbortCalc_Click"); };
+                // Status of Calc. first, then Abort Calc., as the buttons do while it runs
+                var t = new Timer { Interval = 400 };
+                int ticks = 0;
+                t.Tick += (s, e) =>
+                {
+                    if (++ticks == 1) { Prog.Click(Global.objRunForm, "buttonStatusOfCalc_Click"); return; }
+                    t.Stop();
+                    Prog.Click(Global.objRunForm, "buttonAbortCalc_Click");
+                };
                 t.Start();
                 string st = "Fac(3000000)";
                 int n = Global.runTextOut.Text.Length;
@@ -46,7 +53,10 @@ namespace MyNamespace.Tests
                 output = Global.runTextOut.Text.Substring(n);
                 Assert.False(Common.running);
             });
+            Assert.Contains("Status: running for", output);
+            Assert.Contains("% done", output);
             Assert.Contains("aborted", output);
+            Assert.DoesNotContain("expected", output);
             Prog.Run("Top = 6 * 7");
             Assert.Equal("42", Prog.Value("Top"));
         }
