@@ -633,21 +633,8 @@ namespace MyNamespace
 
         public static void FacMBiSI(MultiSI x, MultiSI z)
         {
-            // x! by binary splitting through XICalLst.PMr(x, 0); 1 for x < 2
-            MultiSI r = new MultiSI();
-            SetTo1SI(1, r);
-            if (CompSI(sOne, x) > 0)
-            {
-                int fMBI = FMBEntry("FacMBi-tI");
-                if (fMBI < 0) return;
-                GetExSI(out long kk, x);
-                currK = 0;
-                maxK = kk * (long)(Math.Log(kk, 2) + 2);
-                SetToSI(XICalLst.PMr(x, sZero, fMBI), r);
-                if (fMBI != 0) Common.LDelete(fMBI);
-            }
-            if (!ZTestSI(fMB)) ModSI(r, fMB, r);
-            SetToSI(r, z);
+            // x! = x!/0!, by binary splitting through XICalLst.PMr; 1 for x < 2
+            Fac2SI(x, sZero, z);
         }
 
         public static void FacMBSI(MultiSI x, MultiSI z)
