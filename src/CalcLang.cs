@@ -90,6 +90,7 @@ namespace MyNamespace
             if (!plain && xI == 0)
             {
                 Common.ReportSin("Unknown name: |", ref st);
+                Common.noChange = false;
                 return true;
             }
             Common.DelNPBls(ref st, n);
