@@ -272,8 +272,7 @@ namespace MyNamespace
 
 // Method to Save All (j = 2) or Restore All (j = 1), nothing for j = 0
 // The numbers go to the code file stx, by default <pName>Save.txt in the home directory, the
-// history to the history file, and the prime sieve, when it has run, to the code file's name
-// with the extension ".snp" (first line: the sieve sizes, then NPrimes.WriteSnapShotNP)
+// history to the history file
 
         public static void ChkResSav(int j, string stx)
         {
@@ -286,11 +285,10 @@ namespace MyNamespace
                 fName = Global.pName + "Save.txt";
                 fileDir = Common.homeDir;
             }
-            string snapName = Path.ChangeExtension(fName, ".snp");
             try
             {
-                if(j == 2) SaveAll(fName, snapName, fileDir);
-                else RestoreAll(fName, snapName, fileDir);
+                if(j == 2) SaveAll(fName, fileDir);
+                else RestoreAll(fName, fileDir);
             }
             catch(System.Exception exc)
             {
@@ -306,7 +304,7 @@ namespace MyNamespace
         // code through FormatN, the top last so that it is the top again after Restore. The file
         // reads in decimal from the start; a matrix is written in decimal, so it gets Base(10)
         // when scalars are being written in another base; the last lines set the bases back.
-        static void SaveAll(string fName, string snapName, string fileDir)
+        static void SaveAll(string fName, string fileDir)
         {
             StreamWriter outF;
             int i, m = 0;
@@ -342,23 +340,11 @@ namespace MyNamespace
                 outF.Close();
             }
             if(!Common.quiet) MultiID.WriteLn(m + " named number" + (m == 1 ? "" : "s") + " written to \"" + fName + "\"");
-
-            // The prime sieve has run once NPrime has cleared "first"
-            if(!NPrimes.first && NPrimes.jLimM > 0)
-            {
-                using(StreamWriter snapF = new StreamWriter(snapName))
-                {
-                    snapF.WriteLine(NPrimes.jLimM + " " + (NPrimes.iQ.Length - 1));
-                    NPrimes.WriteSnapShotNP(snapF);
-                }
-                if(!Common.quiet) MultiID.WriteLn("Prime sieve written to \"" + snapName + "\"");
-            }
-            else if(File.Exists(snapName)) File.Delete(snapName); // An older one no longer applies
         }
 
-        // Reads the history back, runs the code file and reloads the sieve. Echo and SaveTop are
+        // Reads the history back and runs the code file. Echo and SaveTop are
         // off while the file runs, so it runs quietly and LastTop comes back as saved.
-        static void RestoreAll(string fName, string snapName, string fileDir)
+        static void RestoreAll(string fName, string fileDir)
         {
             Common.RestoreHist();
             Directory.SetCurrentDirectory(fileDir);
@@ -370,17 +356,6 @@ namespace MyNamespace
             Common.echoB = eB;
             Common.saveTop = sT;
             if(!ran) return;
-
-            if(File.Exists(snapName))
-            {
-                using(StreamReader snapF = new StreamReader(snapName))
-                {
-                    string[] sizes = snapF.ReadLine().Split(' ');
-                    new NPrimes(Convert.ToInt32(sizes[0]), Convert.ToInt32(sizes[1]));
-                    // A snapshot that does not fit leaves the sieve to start from the beginning
-                    NPrimes.first = !NPrimes.ReadSnapShotNP(snapF);
-                }
-            }
             if(!Common.quiet) MultiID.WriteDLn("Restored from \"" + fName + "\"");
         }
 
