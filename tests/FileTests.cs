@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using Xunit;
@@ -102,6 +103,21 @@ namespace MyNamespace.Tests
             Assert.Contains("Running code file \"" + f + "\"", output);
             Assert.Equal("42", Prog.Value("cl"));
             Assert.Equal("84", Prog.Value("clx"));
+        }
+
+        [Fact]
+        public void ExitInACodeFileNamedOnTheCommandLineEndsTheProcess()
+        {
+            string f = TempFile("quit.txt", "Save(\"f.txt\")\nExit\n");
+            string dir = Path.GetDirectoryName(f);
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NordaNix.exe");
+            var p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" quit.txt") { WorkingDirectory = dir, UseShellExecute = false });
+            bool ended = p.WaitForExit(60000);
+            if (!ended) p.Kill();
+            bool saved = File.Exists(Path.Combine(dir, "f.txt"));
+            Directory.Delete(dir, true);
+            Assert.True(ended, "Exit did not end the process");
+            Assert.True(saved);
         }
     }
 }
