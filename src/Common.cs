@@ -351,7 +351,7 @@ namespace MyNamespace
          if(n>0)
          {
             stA=outB.Text.Substring(n-1);
-            if(stA!="\n") MultiID.WriteLn(outB, null); // Add a carriage return and blank line
+            if(stA!="\n" || n==1) MultiID.WriteLn(outB, null); // Add a carriage return and blank line
             stB=outB.Text.Substring(outB.Text.Length-2);
             if(stB!="\n\n") MultiID.WriteLn(outB, null); // Add a carriage return and blank line
          }

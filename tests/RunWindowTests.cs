@@ -67,6 +67,8 @@ namespace MyNamespace.Tests
             Prog.Run("Kept = 5");
             Prog.Ui(() =>
             {
+                // An output box holding just a line break is spaced like any other
+                Global.runTextOut.Text = "\n";
                 Prog.Click(Global.objRunForm, "menuItemRestart_Click");
                 int i;
                 Common.LFind("Kept", out i);
