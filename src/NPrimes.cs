@@ -78,7 +78,7 @@ namespace MyNamespace
 			jLimM = iJLim;
 			iP = new double[jLim + 1];
 			qSize = iQSize;
-			iQ = new double[qSize + 1];
+			iQ = new double[qSize + 2];
 			jQ = new int[qSize + 1];
 		}
 
@@ -174,7 +174,7 @@ namespace MyNamespace
 		///<param name="flagOnlyATest">If true the call is just a test</param>
 		public static int NPrime(int mC, bool flagOnlyATest)
 		{
-			// The test call writes one slot beyond qSize, which exists because iQ has qSize + 1
+			// The test call writes one slot beyond qSize, which exists because iQ has qSize + 2
 			// elements.
 			if (flagOnlyATest)
 				iQ[qSize + 1] = 0;

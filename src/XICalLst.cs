@@ -337,6 +337,7 @@ namespace MyNamespace
 			bool neg2 = (b.S && ((p.V[0] & 1) == 1));
 			bool save = b.S;
 			b.S = false;
+			PowISI(yI, b, p, MFlag, fMBI);
 			b.S = save;
 			RMulSIN(p, lI);
 
