@@ -500,15 +500,15 @@ namespace MyNamespace
         }
         public static MultiJ operator ++(MultiJ x)
         {
-            // For a matrix, an error is reported and the shared MultiJD.mZero is returned, leaving
-            // x unchanged; a scalar is incremented in place by adding MultiID.sOne.
-            if (x.Rs != 0) { MultiJD.ErrNotScalar(); return MultiJD.mZero; }
+            // For a matrix, an error is reported and x is returned unchanged, so the variable keeps
+            // it; a scalar is incremented in place by adding MultiID.sOne.
+            if (x.Rs != 0) { MultiJD.ErrNotScalar(); return x; }
             MultiID.RAddSI(MultiID.sOne, x);
             return x;
         }
         public static MultiJ operator --(MultiJ x)
         {
-            if (x.Rs != 0) { MultiJD.ErrNotScalar(); return MultiJD.mZero; }
+            if (x.Rs != 0) { MultiJD.ErrNotScalar(); return x; }
             MultiID.RAddSI(MultiID.sMOne, x);
             return x;
         }

@@ -129,6 +129,23 @@ namespace MyNamespace.Tests
         }
 
         [Fact]
+        public void IncrementOfAMatrixIsRefusedAndTheVariableKeepsIt()
+        {
+            Prog.Ui(() =>
+            {
+                MultiJ m = new MultiJ(1, 1, 2), kept = m;
+                MultiID.muErr = false;
+                m++;
+                Assert.True(MultiID.muErr);
+                Assert.Same(kept, m);
+                m--;
+                Assert.Same(kept, m);
+                Assert.Equal(0, MultiJD.mZero.Rs);
+                MultiID.muErr = false;
+            });
+        }
+
+        [Fact]
         public void FhtProductMatchesWordByWordProduct()
         {
             Prog.Ui(() =>
