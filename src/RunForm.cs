@@ -667,7 +667,16 @@ this.ResumeLayout(false);
 			MultiID.WriteTLn2("Command line was: " + Global.command);
 			String st;
 			GetParms(out st);
-			Calculate(ref st);
+			// A run-time error is reported and undone as buttonCalculate_Click does; running is
+			// reset below.
+			try { Calculate(ref st); }
+			catch (System.SystemException exc) {
+				System.Windows.Forms.MessageBox.Show("Calc: Run-time error\n" + exc.Message + ", Memory used = "
+					+ System.GC.GetTotalMemory(false), Global.title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MultiID.muAbort = true;
+				buttonSaveAll.Enabled = buttonRestoreAll.Enabled = menuItemRestart.Enabled = true;
+				Calc.Cleanup();
+			}
 		} /* End if */
 
 		Common.running = false;

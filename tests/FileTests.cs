@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MyNamespace.Tests
@@ -103,6 +104,33 @@ namespace MyNamespace.Tests
             Assert.Contains("Running code file \"" + f + "\"", output);
             Assert.Equal("42", Prog.Value("cl"));
             Assert.Equal("84", Prog.Value("clx"));
+        }
+
+        [Fact]
+        public void RunTimeErrorInTheCommandLineCalculationIsReportedAndTheWindowGoesOn()
+        {
+            bool reported = false;
+            Prog.Ui(() =>
+            {
+                // Quit to the start-up screen, then Run with a command line, as Main does
+                Prog.Click(Global.objRunForm, "buttonQuit_Click");
+                Global.command = " x = Mat(100000, 100000)";
+                Global.parmsDone = false;
+                var t = new Timer { Interval = 300 };
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name.Contains("MessageBox")) { reported = true; t.Stop(); f.Close(); return; }
+                };
+                t.Start();
+                try { Prog.Click(Prog.Startup, "buttonRun_Click"); }
+                finally { t.Stop(); Global.command = ""; }
+                Assert.False(Common.running);
+                Assert.True(Prog.Field<Button>(Global.objRunForm, "buttonSaveAll").Enabled);
+            });
+            Assert.True(reported);
+            Prog.Run("y = 6 * 7");
+            Assert.Equal("42", Prog.Value("y"));
         }
 
         [Fact]
