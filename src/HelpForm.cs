@@ -256,8 +256,10 @@ namespace MyNamespace
 		public void Help ()
 		{
 			// At most three help windows are counted. Past that, this instance is disposed without
-			// being shown or counted.
+			// being shown or counted, taking the saved size so Dispose keeps it.
 			if (Global.helpUp >= 3) {
+				this.Width = RunForm.helpWidth;
+				this.Height = RunForm.helpHeight;
 				Dispose (true);
 				return;
 			}

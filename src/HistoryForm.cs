@@ -298,6 +298,8 @@ namespace MyNamespace
 			if (Common.historyUp)
 			{
 				// Leaves the window's size unchanged when it shuts at once.
+				this.Width = RunForm.histWidth;
+				this.Height = RunForm.histHeight;
 				Dispose(true);
 				return;
 			}
