@@ -266,6 +266,7 @@ this.menuItemHelpForm.Click += new System.EventHandler(this.menuItemHelpForm_Cli
 // cbOnTop
 //
 this.cbOnTop.Checked = ((bool)(configurationAppSettings.GetValue("cbOnTop.Checked", typeof(bool))));
+this.TopMost = this.cbOnTop.Checked;
 this.cbOnTop.Index = 1;
 this.cbOnTop.Text = "On Top";
 this.cbOnTop.Click += new System.EventHandler(this.cbOnTop_Click);
@@ -794,7 +795,7 @@ this.ResumeLayout(false);
         if (!st.Equals("") && st[0] == '\"')
         { // First Special Actions
             if (QPos < 0) return;	// No closing quote.
-            p = st.LastIndexOf('\\'); // Find last slash.
+            p = st.LastIndexOf('\\', QPos); // Find last slash inside the quotes.
             if (p > 0)
             { // Got one
                 CurtPath = "ChDir(" + st.Substring(0, p + 1) + "\")";
