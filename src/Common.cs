@@ -1485,7 +1485,6 @@ namespace MyNamespace
             if(cComs != 1) MultiID.Write("s");
             MultiID.WriteLn(" written to History file");
          }
-         System.IO.Directory.SetCurrentDirectory(rootData);
       }
       catch(System.Exception exc)
       {
@@ -1493,6 +1492,7 @@ namespace MyNamespace
       }
       finally
       {
+         System.IO.Directory.SetCurrentDirectory(rootData);
          if(hisOF != null)
          {
             hisOF.Close();
@@ -1519,7 +1519,7 @@ namespace MyNamespace
          if(fName == "") return;
 
 // Add extension but only if no dot in filename
-         j=fName.IndexOf("\\");
+         j=fName.LastIndexOf("\\");
          i = fName.IndexOf('.', j+1);
          if(i < 0 && ext != "") fName = fName + "." + ext;
 
@@ -1719,9 +1719,15 @@ namespace MyNamespace
       RunForm fX=Global.objRunForm;
       fX.AddToTitle(" \"" + fName + "\"");
       st = "";
-      RunCalc(tempF, st); // Everything is contained in the files without any command line parameters
-// After X (end of file)
-      tempF.Close();
+      try
+      {
+         RunCalc(tempF, st); // Everything is contained in the files without any command line parameters
+      }
+// After X (end of file), or an error
+      finally
+      {
+         tempF.Close();
+      }
       noChange=false;
       if(!quiet) MultiID.WriteDLn("File \"" + fName + "\" closed");
       RunForm fX1=Global.objRunForm;
@@ -1859,8 +1865,9 @@ namespace MyNamespace
          v=new int[n];
          for(i = 0; i < j; i++) v[i] = tempY[i];
       }
-      catch
+      catch(System.Exception exc)
       {
+         ReportError("ReDimPreserve", exc.Message);
          v=new int[2];
       }
    }
