@@ -901,8 +901,8 @@ namespace MyNamespace
 
 			GCD(a, b, d);
 
-			// lcm = a*b/gcd; when both inputs are zero the divisor is zero.
-			Calc.SetToNM(a * b / d, z);
+			// lcm = a*b/gcd; when both inputs are zero the gcd is zero, and so is the lcm.
+			Calc.SetToNM(MultiID.ZTestSI(d) ? d : a * b / d, z);
 		}
 
 		public static void LCMSIN(MultiSI a, MultiSI b, int zI)

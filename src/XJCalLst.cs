@@ -2442,6 +2442,7 @@ namespace MyNamespace
 						Calc.MagNRem(cJS, y.E[lIr, lIc], wI, wE);
 						if(MultiID.muErr)
 							{
+							Common.LDelete(wE);
 							Common.LDelete(wI);
 							return;
 							}
@@ -2467,6 +2468,7 @@ namespace MyNamespace
 							Calc.MagNRem(x.E[lIr, lIc], cJS, wI, wE);
 							if(MultiID.muErr)
 								{
+								Common.LDelete(wE);
 								Common.LDelete(wI);
 								return;
 								}
@@ -2487,6 +2489,7 @@ namespace MyNamespace
 						Calc.MagNRem(x.E[ir, ic], y.E[ir, ic], wI, wE);
 						if(MultiID.muErr)
 							{
+							Common.LDelete(wE);
 							Common.LDelete(wI);
 							return;
 							}
