@@ -563,11 +563,11 @@ namespace MyNamespace
 				Common.InitNAdd(1, "RevN-tzI", out wW3);
 				Calc.SetToNM(Common.nList[zI], Common.nList[wW3]);
 				MatrixN(iyRs, iyCs, zI);
-				// wI serves as the row counter in this branch.
-				for(wI=0; wI<iyRs; wI++)
+				// zI now has y's shape, so the loops walk the rows and columns of y.
+				for(lIr=0; lIr<iyRs; lIr++)
 					for(lIc=0; lIc<iyCs; lIc++)
 						{
-						Calc.SetToNM(Common.nList[yI].E[wI, lIc], Common.nList[wW1]);
+						Calc.SetToNM(Common.nList[yI].E[lIr, lIc], Common.nList[wW1]);
 						Calc.SetToNM(Common.nList[wW3], Common.nList[wW2]);
 						XICommon.RevN(wW2, wW1, wW2);
 						if(MultiID.muErr)
@@ -577,7 +577,7 @@ namespace MyNamespace
 							Common.LDelete(wW1);
 							return;
 							}
-						Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[wI, lIc]);
+						Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[lIr, lIc]);
 						}
 				Common.LDelete(wW3);
 				Common.LDelete(wW2);
@@ -592,13 +592,13 @@ namespace MyNamespace
 				}
 			Common.InitNAdd(1, "RevN-tyI", out wW1);
 			Common.InitNAdd(1, "RevN-tzI", out wW2);
-			for(wI=0; wI<iyRs; wI++)
+			for(lIr=0; lIr<iyRs; lIr++)
 				for(lIc=0; lIc<iyCs; lIc++)
 					{
 					// Each pair of elements is staged in scalar temporaries, and the result is
 					// written back over z's element.
-					Calc.SetToNM(Common.nList[yI].E[wI, lIc], Common.nList[wW1]);	// element
-					Calc.SetToNM(Common.nList[zI].E[wI, lIc], Common.nList[wW2]);
+					Calc.SetToNM(Common.nList[yI].E[lIr, lIc], Common.nList[wW1]);	// element
+					Calc.SetToNM(Common.nList[zI].E[lIr, lIc], Common.nList[wW2]);
 					XICommon.RevN(wW2, wW1, wW2);
 					if(MultiID.muErr)
 						{
@@ -606,7 +606,7 @@ namespace MyNamespace
 						Common.LDelete(wW1);
 						return;
 						}
-					Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[wI, lIc]);
+					Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[lIr, lIc]);
 					}
 			Common.LDelete(wW2);
 			Common.LDelete(wW1);
@@ -656,10 +656,10 @@ namespace MyNamespace
 				// fresh copy for each element.
 				Calc.SetToNM(Common.nList[zI], Common.nList[wW3]);
 				MatrixN(iyRs, iyCs, zI);
-				for(wI=0; wI<iyRs; wI++)
+				for(lIr=0; lIr<iyRs; lIr++)
 					for(lIc=0; lIc<iyCs; lIc++)
 						{
-						Calc.SetToNM(Common.nList[yI].E[wI, lIc], Common.nList[wW1]);
+						Calc.SetToNM(Common.nList[yI].E[lIr, lIc], Common.nList[wW1]);
 						Calc.SetToNM(Common.nList[wW3], Common.nList[wW2]);
 						Calc.RRIntN(wW1, wW2);
 						if(MultiID.muErr)
@@ -669,7 +669,7 @@ namespace MyNamespace
 							Common.LDelete(wW1);
 							return;
 							}
-						Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[wI, lIc]);
+						Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[lIr, lIc]);
 						}
 				Common.LDelete(wW3);
 				Common.LDelete(wW2);
@@ -683,11 +683,11 @@ namespace MyNamespace
 				}
 			Common.InitNAdd(1, "RRIntN-tyI", out wW1);
 			Common.InitNAdd(1, "RRIntN-tzI", out wW2);
-			for(wI=0; wI<iyRs; wI++)
+			for(lIr=0; lIr<iyRs; lIr++)
 				for(lIc=0; lIc<iyCs; lIc++)
 					{
-					Calc.SetToNM(Common.nList[yI].E[wI, lIc], Common.nList[wW1]);	// element
-					Calc.SetToNM(Common.nList[zI].E[wI, lIc], Common.nList[wW2]);
+					Calc.SetToNM(Common.nList[yI].E[lIr, lIc], Common.nList[wW1]);	// element
+					Calc.SetToNM(Common.nList[zI].E[lIr, lIc], Common.nList[wW2]);
 					Calc.RRIntN(wW1, wW2);
 					if(MultiID.muErr)
 						{
@@ -695,7 +695,7 @@ namespace MyNamespace
 						Common.LDelete(wW1);
 						return;
 						}
-					Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[wI, lIc]);
+					Calc.SetToNM(Common.nList[wW2], Common.nList[zI].E[lIr, lIc]);
 					}
 			Common.LDelete(wW2);
 			Common.LDelete(wW1);
@@ -892,7 +892,7 @@ namespace MyNamespace
 			// Three MultiID globals are overridden for the whole write: writeBool is turned off,
 			// the output base is forced to 10 and nLc is replaced. All three are restored at the
 			// end.
-			bool p = MultiID.writeBool;      // save old global values, do not use writeBool
+			bool oldWB = MultiID.writeBool;      // save old global values, do not use writeBool
 			MultiID.writeBool = false;
 			int baseI = MultiID.baseO;
 			MultiID.baseO = 10;
@@ -919,7 +919,7 @@ namespace MyNamespace
 					MultiID.WriteSI(null, outF, z.E[ir, ic], ref nci);
 					MultiID.WriteTLn(null, outF, ");", ref nci);
 					}
-			MultiID.writeBool = p;                        // restore global values
+			MultiID.writeBool = oldWB;                        // restore global values
 			MultiID.baseO = baseI;
 			MultiID.nLc = nLc;
 			}
@@ -1441,8 +1441,8 @@ namespace MyNamespace
 		/// element by element mod power
 		public static void PowMN(MultiJ x, MultiJ y, int zI)
 			{	// it stops computing if the modulus is not provided (var fMB is 0)!
-			// Nothing happens unless Common.FMBIok reports a modulus. Beyond that gate the method
-			// matches PowN, using XICalLst.PowMSIN.
+			// Nothing happens when Common.FMBIok refuses (the FMB entry is zI itself). Beyond that
+			// gate the method matches PowN, using XICalLst.PowMSIN.
 			if(!Common.FMBIok(zI, out int fMBI))
 				return;
 			if(x.Rs == 0 && y.Rs == 0)
@@ -1639,7 +1639,7 @@ namespace MyNamespace
 			Common.LDelete(wI);
 			}
 
-		/// Return matrix with factorized factorials according to entries in second matrix
+		/// Return matrix with sparse factorials of the entries
 		public static void FacSN(MultiJ x, int zI, bool MFlag, int fMBI)
 			{
 			// Each element goes through XICalLst.FacSSIN with the same MFlag and modulus index,
@@ -1650,7 +1650,7 @@ namespace MyNamespace
 				return;
 				}
 			int wI;
-			Common.InitNAdd(1, "FacN-tI", out wI);
+			Common.InitNAdd(1, "FacSN-tI", out wI);
 			if(Common.nList[zI].Rs != x.Rs || Common.nList[zI].Cs != x.Cs)
 				MatrixN(x.Rs, x.Cs, zI);
 			for(int ir=0; ir<x.Rs; ir++)
@@ -1851,7 +1851,7 @@ namespace MyNamespace
 		/// Modular factorials of the entry on top of stack
 		public static void RFacMBN(int zI)
 			{
-			// The modular form runs only when FMBIok supplies a modulus index.
+			// The modular form runs only when FMBIok accepts, that is when the FMB entry is not zI.
 			bool MFlag = true;
 			if(Common.FMBIok(zI, out int fMBI))
 				FacN(Common.nList[zI], zI, MFlag, fMBI);
@@ -2122,9 +2122,9 @@ namespace MyNamespace
 			{
 			// Sorts each column over all rows: the row count, wrapped in a MultiJ, is passed as
 			// the right bound and mOne as the left.
-			MultiJ leftJ = new MultiJ(2);
-			MultiJD.SetTo1J(x.Rs, leftJ);
-			SortCS(x, MultiJD.mOne, leftJ);
+			MultiJ rightJ = new MultiJ(2);
+			MultiJD.SetTo1J(x.Rs, rightJ);
+			SortCS(x, MultiJD.mOne, rightJ);
 			}
 
 		/// Sort columns of matrix between left and right
@@ -2145,7 +2145,7 @@ namespace MyNamespace
 				right = x.Rs;
 			right -= uFirst;
 			// Reversed bounds are exchanged, so 5..2 sorts the same range as 2..5.
-			if(left > right)		// assume one origin
+			if(left > right)		// bounds given in reverse order
 				{
 				int iI = left;
 				left = right;
@@ -2164,9 +2164,9 @@ namespace MyNamespace
 		public static void SortR(MultiJ x)
 			{
 			// Sorts each row over all columns, passing the column count as the right bound.
-			MultiJ leftJ = new MultiJ(2);
-			MultiJD.SetTo1J(x.Cs, leftJ);
-			SortRS(x, MultiJD.mOne, leftJ);
+			MultiJ rightJ = new MultiJ(2);
+			MultiJD.SetTo1J(x.Cs, rightJ);
+			SortRS(x, MultiJD.mOne, rightJ);
 			}
 
 		/// Sort rows of matrix between left and right
@@ -2183,7 +2183,7 @@ namespace MyNamespace
 			if(rightJ.Rs != 0)
 				right = x.Cs;
 			right -= uFirst;
-			if(left > right)		// assume one origin
+			if(left > right)		// bounds given in reverse order
 				{
 				int iI = left;
 				left = right;
@@ -2252,7 +2252,7 @@ namespace MyNamespace
 			return;
 			}
 
-		/// Return matrix with digital digit replaced by 0 or 1 depending on parity
+		/// Return matrix with the digital root of each entry in base 10
 		public static void DigDN(MultiJ x, int zI)
 			{
 			// Calls DigN with ten as the second operand.
@@ -2260,7 +2260,7 @@ namespace MyNamespace
 			return;
 			}
 
-		/// Return matrix with digital digit isolated, see documentation
+		/// Return matrix with the digital root of x in base y, element by element
 		public static void DigN(MultiJ x, MultiJ y, int zI)
 			{
 			// Element-wise XICommon.DigN with scalar broadcasting, a shape check for two matrices
@@ -2478,11 +2478,11 @@ namespace MyNamespace
 					}
 				else
 					{
-					Common.LFindAdd("Re", out int k);
+					Common.LFindAdd("Re", out int wF);
 					if(Common.nList[zI].Rs != x.Rs || Common.nList[zI].Cs != x.Cs)
 						MatrixN(x.Rs, x.Cs, zI);
-					if(Common.nList[k].Rs != x.Rs || Common.nList[k].Cs != x.Cs)
-						MatrixN(x.Rs, x.Cs, k);
+					if(Common.nList[wF].Rs != x.Rs || Common.nList[wF].Cs != x.Cs)
+						MatrixN(x.Rs, x.Cs, wF);
 					for(int ir=0; ir<x.Rs; ir++)
 						for(int ic=0; ic<x.Cs; ic++)
 						{
@@ -2494,7 +2494,7 @@ namespace MyNamespace
 							return;
 							}
 						Calc.SetToNM(Common.nList[wI], Common.nList[zI].E[ir, ic]);
-						Calc.SetToNM(Common.nList[wE], Common.nList[k].E[ir, ic]);
+						Calc.SetToNM(Common.nList[wE], Common.nList[wF].E[ir, ic]);
 						}
 					}
 			Common.LDelete(wE);
@@ -2518,7 +2518,7 @@ namespace MyNamespace
 					return;
 					}
 			int wI;
-			Common.InitNAdd(1, "LCM-tI", out wI);
+			Common.InitNAdd(1, "MaxN-tI", out wI);
 			if(x.Rs == 0)
 				{
 				MultiSI cJS = new MultiSI();
@@ -2591,7 +2591,7 @@ namespace MyNamespace
 					return;
 					}
 			int wI;
-			Common.InitNAdd(1, "LCM-tI", out wI);
+			Common.InitNAdd(1, "MinN-tI", out wI);
 			if(x.Rs == 0)
 				{
 				MultiSI cJS = new MultiSI();
@@ -2845,30 +2845,30 @@ namespace MyNamespace
 				}
 			if(rsX == 0)
 				{
-				// x here is a local matrix for the gcd values, and the scalar operand
+				// lZ collects the gcd values, and the scalar operand
 				// Common.nList[xI] is used whole against every element of y.
-				MultiJ x = new MultiJ(Calc.fMC, rsY, csY);
+				MultiJ lZ = new MultiJ(Calc.fMC, rsY, csY);
 				MultiJ lS = new MultiJ(Calc.fMC, rsY, csY);
 				MultiJ lT = new MultiJ(Calc.fMC, rsY, csY);
 				for(int lIr=0; lIr<rsY; lIr++)
 					for(int lIc=0; lIc<csY; lIc++)
 						Calc.GCDeSIr(Common.nList[xI], Common.nList[yI].E[lIr,
-							lIc], lS.E[lIr, lIc], lT.E[lIr, lIc], x.E[lIr, lIc]);
-	 			Calc.SetToN(x, zI);
+							lIc], lS.E[lIr, lIc], lT.E[lIr, lIc], lZ.E[lIr, lIc]);
+	 			Calc.SetToN(lZ, zI);
 				Calc.SetToN(lS, wX1);
 				Calc.SetToN(lT, wY1);
 				return;
 				}
 		 	if(rsY == 0)
 				{
-				MultiJ x = new MultiJ(Calc.fMC, rsX, csX);
+				MultiJ lZ = new MultiJ(Calc.fMC, rsX, csX);
 				MultiJ lS = new MultiJ(Calc.fMC, rsX, csX);
 				MultiJ lT = new MultiJ(Calc.fMC, rsX, csX);
 				for(int lIr=0; lIr<rsX; lIr++)
 					for(int lIc=0; lIc<csX; lIc++)
 						Calc.GCDeSIr(Common.nList[xI].E[lIr, lIc], Common.nList[yI],
-							lS.E[lIr, lIc], lT.E[lIr, lIc], x.E[lIr, lIc]);
-	 			Calc.SetToN(x, zI);
+							lS.E[lIr, lIc], lT.E[lIr, lIc], lZ.E[lIr, lIc]);
+	 			Calc.SetToN(lZ, zI);
 				Calc.SetToN(lS, wX1);
 				Calc.SetToN(lT, wY1);
 				return;
@@ -3173,13 +3173,13 @@ namespace MyNamespace
 			MultiSI c = new MultiSI();
 			// The sign is the permutation's parity: minus for an odd count of pairs out of order.
 			// For n = 2 the leaves are [1, 2] then [2, 1], giving x00*x11 - x01*x10.
-			int ir = 0;
+			int nInv = 0;
 			for(int i1=0; i1<vPerm.Length; i1++)
 				for(int i2=i1+1; i2<vPerm.Length; i2++)
 					if(vPerm[i1] > vPerm[i2])
-						ir++;
+						nInv++;
 			c &= MultiID.sOne;
-			if((ir & 1) == 1)
+			if((nInv & 1) == 1)
 				c.S = true;
 			int itot = vPerm.Length;
 			// In debug mode the leaf number, the permutation and its sign are printed before the
@@ -3207,19 +3207,18 @@ namespace MyNamespace
 			// z is cleared first and then accumulates one term for each of the n! permutations, so
 			// the work grows factorially with the size.
 			MultiID.ClearSI(z);
-			int itot = x.Rs;
-			InitPerm(itot);
+			InitPerm(x.Rs);
 			VisitPerm(0, x, z);
 			}
 
 		/// Determinant of a matrix directly to location on stack
 		public static void DeterminantN(MultiJ x, int zI)
 			{
-			int ir = x.Rs;
-			int ic = x.Cs;
+			int rs = x.Rs;
+			int cs = x.Cs;
 			// Only non-empty square matrices are accepted; scalars and rectangles report
 			// ErrNotSquare.
-			if(ir == 0 || ir != ic)
+			if(rs == 0 || rs != cs)
 				{
 				MultiJD.ErrNotSquare();
 				return;
