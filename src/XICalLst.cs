@@ -65,7 +65,7 @@ namespace MyNamespace
     		//All required local integers
     		int tI;
 
-    		Common.InitNAdd(1, "RepUnitTN-tI", out tI);
+    		Common.InitNAdd(1, "RepUnitTSIN-tI", out tI);
 
     		//Main routine
     		Calc.SetToN(y, tI);
@@ -161,7 +161,6 @@ namespace MyNamespace
 		{
 			int aI;
 			int pI;
-			int i;
 
 			bool done;
 
@@ -205,10 +204,10 @@ namespace MyNamespace
 			}
 
 			done = false;
-			Common.InitNAdd(1, "PowIF-bL", out aI);
+			Common.InitNAdd(1, "PowISI-bL", out aI);
 			Calc.SetToN(b, aI);
 
-			Common.InitNAdd(1, "PowIF-pL", out pI);
+			Common.InitNAdd(1, "PowISI-pL", out pI);
 			Calc.SetToN(p, pI);
 			// The working exponent is made positive; negative exponents have already returned
 			// above.
@@ -219,9 +218,7 @@ namespace MyNamespace
 			// the result by the current power when it is set, then halves the exponent and squares
 			// the base, e.g. p = 5 (binary 101) multiplies by b and by b^4.
 			do {
-		    	i = Common.nList[pI].V[0];
-
-		    	if ((i & 1) != 0) {
+		    	if ((Common.nList[pI].V[0] & 1) != 0) {
 		        	MulSIN(Common.nList[aI], Common.nList[yI], yI);
 		    	}
 		    	// With a modulus the result is reduced on every pass so the intermediate values
@@ -272,8 +269,8 @@ namespace MyNamespace
 		 		MultiID.GetExSI(out xI, p);
 		 	}
 
-			// The exponent is split into whole words and a remainder, e.g. with muDMax words of 9
-			// digits, 10^20 gives qI = 2 and rI = 2, so z starts at 100 and is shifted left by two
+			// The exponent is split into whole words and a remainder, e.g. with muDMax = 8 digits
+			// a word, 10^20 gives qI = 2 and rI = 4, so z starts at 10000 and is shifted left by two
 			// words.
 			qI = Math.DivRem(xI, (long)MultiID.muDMax, out rI);
 
@@ -299,17 +296,15 @@ namespace MyNamespace
 			//This helps deal with the case of 10^x.  Whenever b = 10 and x is a whole number, we can just
 			//add x 0's.
 
-			int i;
 			bool neg;
 
 			// Only a non-negative whole exponent without a modulus takes the shortcut; the sign of
 			// the result is negative only for b = -10 and an odd exponent, e.g. (-10)^3 = -1000.
 			if (b == 10 || b == -10) {
 		    	if (!p.S && !MFlag) {
-		        	i = p.V[0] & 1;
-		    		neg = b.S && i == 1;
-		        	// Pow10SI builds 10^p by shifting digit words rather than multiplying, so the
-		        	// result is read back from the error flag rather than checked here.
+		    		neg = b.S && (p.V[0] & 1) == 1;
+		        	// Pow10SI builds 10^p by shifting digit words rather than multiplying; if it
+		        	// reports an error through muErr the result is cleared.
 		        	Pow10SI(p, Common.nList[yI]);
 		        	if (MultiID.muErr) {
 		            	Calc.ClearN(yI);
@@ -333,7 +328,7 @@ namespace MyNamespace
 			}
 
 			int lI;
-			Common.InitNAdd(1, "PowMF-tI", out lI);
+			Common.InitNAdd(1, "PowMSI-tI", out lI);
 			bool neg2 = (b.S && ((p.V[0] & 1) == 1));
 			bool save = b.S;
 			b.S = false;
@@ -364,7 +359,7 @@ namespace MyNamespace
 
 			int zI;
 
-			Common.InitNAdd(1, "PowSI-zI", out zI);
+			Common.InitNAdd(1, "PowNSI-zI", out zI);
 
 			PowMSI(zI, b, p, false, fMBI);
 
@@ -460,7 +455,7 @@ namespace MyNamespace
 
 		public static int FacFMC(MultiSI x, bool MFlag)
 		{ 
-			//Calculates the appropriate number of digits for FacFMC
+			//Calculates the word capacity (fMC) to use for the factorial of x
 
 			int fMCS;
 
@@ -470,16 +465,16 @@ namespace MyNamespace
 		    	fMCS = 2;
 			} else {
 			    fMCS = Calc.fMC;
-			    int i;
-			    Common.InitNAdd (5, "FacFMC-tI", out i);
+			    int tI;
+			    Common.InitNAdd (5, "FacFMC-tI", out tI);
 				
 			    Calc.fMC = 4;
-			    RMulSIN(x, i);
-			    RDiv1N(MultiID.muDMax, i);
+			    RMulSIN(x, tI);
+			    RDiv1N(MultiID.muDMax, tI);
 			
 			    double a;
 			
-			    MultiID.GetDbSI(out a, Common.nList[i]);
+			    MultiID.GetDbSI(out a, Common.nList[tI]);
 			    Calc.fMC = fMCS;
 			    
 			    // The estimate only ever lowers the current precision, unless MFlag forces it to
@@ -492,7 +487,7 @@ namespace MyNamespace
 			        fMCS = 2;
 			    }
 			    
-			    Common.LDelete(i);
+			    Common.LDelete(tI);
 			}
 			
 			MultiID.ADiag("FacFMC: FMC = " + fMCS);
@@ -612,9 +607,9 @@ namespace MyNamespace
 					Calc.fMC = i;
 			    	}
 
-			    	Calc.SetToNM((MultiSI)a_a * (MultiSI)(a_m), a_1);
+			    	Calc.SetToNM(a_a * a_m, a_1);
 				} else {
-					Calc.SetToNM((MultiSI)PMr(a, c, fMBI) * (MultiSI)(PMr(c, b, fMBI)), a_1);
+					Calc.SetToNM(PMr(a, c, fMBI) * PMr(c, b, fMBI), a_1);
 				}
 
 			    if (fMBI != 0) {
@@ -694,8 +689,8 @@ namespace MyNamespace
 		{
 			int fMBI = 0;
 
-			//if MFlag is false, then fMB is assumed to have been set already.
-			//if MFlag is true,  then fMB needs to be set.
+			//if MFlag is false, then fMB is cleared, so no modulus is used.
+			//if MFlag is true,  then fMB is set from the named number FMB.
 
 			if (MFlag && !Common.FMBIok(zI, out fMBI)) {
 			    return;
@@ -719,8 +714,8 @@ namespace MyNamespace
 
 		public static void FacSIN(MultiSI x, int zI, bool MFlag, int fMBI)
 		{
-			//if MFlag is false, then fMB is assumed to have been set already.
-			//if MFlag is true,  then fMB needs to be set.
+			//if MFlag is false, then fMB is cleared, so no modulus is used.
+			//if MFlag is true,  then fMB is set from the named number FMB.
 
 			if (MFlag && !Common.FMBIok(zI, out fMBI)) {
 			    return;
@@ -744,8 +739,8 @@ namespace MyNamespace
 
 		public static void FacSSIN(MultiSI x, int zI, bool MFlag, int fMBI)
 		{
-			//if MFlag is false, then fMB is assumed to have been set already.
-			//if MFlag is true,  then fMB needs to be set.
+			//if MFlag is false, then fMB is cleared, so no modulus is used.
+			//if MFlag is true,  then fMB is set from the named number FMB.
 
 			if (MFlag && !Common.FMBIok(zI, out fMBI)) {
 			    return;
@@ -777,10 +772,10 @@ namespace MyNamespace
 
 			int sI;
 			
-			Common.InitNAdd(1, "ModN-tI", out sI);
+			Common.InitNAdd(1, "Mod-tI", out sI);
 			
 			// Remainder is x - int(x/y)*y, e.g. 17 mod 5 = 17 - 3*5 = 2.
-			Calc.SetToN((MultiSI)(x / y), sI);
+			Calc.SetToN(x / y, sI);
 
 			RMulSIN(-y, sI);
 			XICommon.RAddSIN(x, sI);

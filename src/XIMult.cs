@@ -1,6 +1,6 @@
 using System;
 
-/////\file FHTN.cs
+/////\file XIMult.cs
 
 namespace MyNamespace
 {
