@@ -81,8 +81,8 @@ namespace MyNamespace
 
 // Main variables
       int i, j;
-      string iStr, stA, stM, stx;
-      bool anyExp = false; // Set to leave the loop
+      string iStr, stA, stx;
+      bool leaveLoop = false; // Set to leave the loop
       MultiID.muAbort = false;
       
       //Counts commandline nest level
@@ -140,7 +140,8 @@ namespace MyNamespace
          if(!modComl)
          {
          
-// Change "nl" and nl to spaces and remove first nl
+// Join continued lines: "+" and newline become two spaces, "-" and newline are removed,
+// other newlines become spaces
             i = 0;
             while(true)
             {
@@ -166,7 +167,8 @@ namespace MyNamespace
 // Command string is not trivial, loop interprets and executes succeeding commands in st 
          while(st != "")
          {
-// Precede an operator or value string starting with an operator or assignment with prevEntry
+// A command starting with a digit, "(", "+", "-", "=" or an assignment operator applies to the
+// top named number: put its name (and "=" unless an assignment) in front
             char chr1 = st[0];
             string str2 = "";
             if(st.Length > 1) str2 = st.Substring(0, 2);
@@ -177,7 +179,7 @@ namespace MyNamespace
                st = nList[iTop].Nm + st;
             }
 
-            j = 0; // Initial error message counter
+            j = 0; // No Save All or Restore All requested yet
             stx = "";
 
             if(!BatchOps(ref st) && !SkipLabel(ref st) && !GoToLabel(ref prSt, ref st, inCF) && !Condition(ref st, iTop))
@@ -195,8 +197,7 @@ namespace MyNamespace
          
             if(MultiID.muErr)
             {
-            stM="muErr = 1";
-               ALet(stM);
+               ALet("muErr = 1");
                MultiID.muErr = false;
                if(iTop >= saveI)
                  {
@@ -244,7 +245,7 @@ namespace MyNamespace
 
       if(modComl)
       {
-         anyExp = MultiID.muAbort || (st == null); // Will exit next time around with this true
+         leaveLoop = MultiID.muAbort || (st == null); // Will exit next time around with this true
       }
            
       MultiID.muErr = false;
@@ -256,7 +257,7 @@ namespace MyNamespace
             WriteNVLn(nList[iTop]);
          }
       }
-      }   while(!(anyExp || MultiID.muAbort));
+      }   while(!(leaveLoop || MultiID.muAbort));
 
        nested--;
 
@@ -339,7 +340,7 @@ namespace MyNamespace
          if(n>0)
          {
             st=outB.Text.Substring(n-1);
-            if(st!="\n") MultiID.WriteLn(outB, null); // Add a carriage return and blank line
+            if(st!="\n") MultiID.WriteLn(outB, null); // End the current line
          }
       }
          
@@ -351,9 +352,9 @@ namespace MyNamespace
          if(n>0)
          {
             stA=outB.Text.Substring(n-1);
-            if(stA!="\n" || n==1) MultiID.WriteLn(outB, null); // Add a carriage return and blank line
+            if(stA!="\n" || n==1) MultiID.WriteLn(outB, null); // End the current line
             stB=outB.Text.Substring(outB.Text.Length-2);
-            if(stB!="\n\n") MultiID.WriteLn(outB, null); // Add a carriage return and blank line
+            if(stB!="\n\n") MultiID.WriteLn(outB, null); // Add a blank line
          }
       }
          
@@ -389,14 +390,14 @@ namespace MyNamespace
 
       int i, j;
       string fld, st1, stx;
-      bool neg;
+      bool condTrue;
       int tI;
       bool done;
 
 // Initialize by reading field from st
          fld = GetField(ref st);
          if(fld != "IF") return false;
-         DelNPBls(ref st, 2); // Remove the field and any preceding blanks
+         DelNPBls(ref st, 2); // Remove the field and any following blanks
 
 // Execute the test expression
          InitNAdd(1, "Condition-tI", out tI); // Test field
@@ -408,7 +409,7 @@ namespace MyNamespace
          }
 
 // Find whether test expression is zero or not
-         neg = !ZTestN(tI);
+         condTrue = !ZTestN(tI);
                   
 // Check next field in st for "then" option
          fld = GetField(ref st);
@@ -448,9 +449,9 @@ namespace MyNamespace
             }
          }
 
-// On  exit "st" contains the commands to be executed and
-//   "st1" is either null or contains the commands skipped over
-            if(neg) st = st1;
+// On  exit "st1" holds the commands before any "else" and "st" those after it;
+//   if the test is nonzero the commands before "else" are the ones executed
+            if(condTrue) st = st1;
 
       LDelete(tI); // Remove tested expression element
 
@@ -686,7 +687,7 @@ namespace MyNamespace
 
 // Continue GoTo or GoUpTo
          goUp = (fld1 != "GOTO");
-         if(goUp) DelNPBls(ref st, 6); // For "goUp", first remove all fields and preceding blanks
+         if(goUp) DelNPBls(ref st, 6); // Remove the field and any following blanks
             else DelNPBls(ref st, 4);
 
 // Get the go to field
@@ -772,7 +773,7 @@ namespace MyNamespace
       public static bool OpenRead(out StreamReader inF, string fName, out string dir)
       {
       string stEx;
-      string st = "";
+      string stExHome = "";
       string dataDir;
       
       
@@ -797,7 +798,7 @@ namespace MyNamespace
          {
             dir = homeDir;
             System.IO.Directory.SetCurrentDirectory(homeDir);
-            if(OpenReadFile(out inF, fName, out st)) // File exists
+            if(OpenReadFile(out inF, fName, out stExHome)) // File exists
             {
                if(!quiet)
                {
@@ -819,7 +820,7 @@ namespace MyNamespace
          if(dataDir != homeDir)
          {
             MultiID.WriteTLn("Not in home directory " + homeDir);
-            ReportError("OpenRead", st);
+            ReportError("OpenRead", stExHome);
          }
          return false;
       }
@@ -853,7 +854,7 @@ namespace MyNamespace
       
          try
          {
-// Create and open new file and add any open error message to st
+// Create and open new file; an open error is reported below
             outF = new StreamWriter(fName, false, System.Text.Encoding.ASCII);
             if(!quiet)
             {
@@ -932,7 +933,7 @@ namespace MyNamespace
       public static bool ChkAppend(ref StreamWriter outF, string fName)
       {
 
-      if(!OpenAppend(ref outF, fName)) // Try opening once more
+      if(!OpenAppend(ref outF, fName)) // First attempt
       {
          if(MakeReady() == System.Windows.Forms.DialogResult.OK)
          {
@@ -945,7 +946,7 @@ namespace MyNamespace
          else
          {
             MultiID.WriteLn("Aborting file write...");
-            return false; // Failed for 2nd time
+            return false; // Aborted by operator
          }
       }
       return true;
@@ -953,7 +954,7 @@ namespace MyNamespace
 
 // Method to report error
 
-// No return value, errors are 0 or 1
+// Sets muErr and, if there is a message and error reporting is on, writes who and the message
 
       public static void ReportError(string who, string errorMessage)
       {
@@ -1000,7 +1001,7 @@ namespace MyNamespace
 
 /////////////////////////////////////////////////////////////////////////////
 
-// Method to change home directory for data to one derived from fName
+// Method to change the current directory to the one named in st
 
       public static void ChangeDir(ref string st)
       {
@@ -1058,15 +1059,15 @@ namespace MyNamespace
       public static void ToggleLogg()
       {
       DateTimePicker lggD = new DateTimePicker();
-      string clockOffset=lggD.Value.ToString();
-      string str1;
+      string timeStamp=lggD.Value.ToString();
+      string logMsg;
       if(!quiet) DoubleSpace();
       if(MultiID.logg) // Close and reset to off
       {
-         str1 = "Log file \"" + logFile + "\" Closed " + clockOffset;
+         logMsg = "Log file \"" + logFile + "\" Closed " + timeStamp;
          if(!quiet)
             {
-               MultiID.WriteLn(str1);
+               MultiID.WriteLn(logMsg);
                // True new line
                MultiID.outL.WriteLine();
             }
@@ -1077,17 +1078,16 @@ namespace MyNamespace
       else // Open and set to on
       {
          Calc.CalLFile(ref logFile);
-         bool logOpen=ChkAppend(ref MultiID.outL, logFile);
-         if(!logOpen)
+         if(!ChkAppend(ref MultiID.outL, logFile))
          {
             logFile = "";
             return;
          }
          MultiID.logg = true;
-         str1 = "Log file \"" + logFile + "\" Opened for Append " + clockOffset;
+         logMsg = "Log file \"" + logFile + "\" Opened for Append " + timeStamp;
          if(!quiet)
          {
-            MultiID.WriteDLn(str1);
+            MultiID.WriteDLn(logMsg);
             WCurDir(logFile);
             MultiID.outL.WriteLine(Global.title + ", " + Global.version);
             if(Global.system != "") MultiID.outL.WriteLine("Run on: " + Global.system);
@@ -1253,17 +1253,17 @@ namespace MyNamespace
       public static void ClearLog()
       {
       DateTimePicker lggD=new DateTimePicker();
-      string clockOffSet=lggD.Value.ToString();
+      string timeStamp=lggD.Value.ToString();
       bool wasLogging=MultiID.logg;
 
          if(!quiet) DoubleSpace();
-         string str1;
+         string logMsg;
          if(MultiID.logg) // Close and reset to off
          {
-            str1 = "Log file \"" + logFile + "\" Closed " + clockOffSet;
+            logMsg = "Log file \"" + logFile + "\" Closed " + timeStamp;
             if(!quiet)
             {
-               MultiID.WriteLn(str1);
+               MultiID.WriteLn(logMsg);
 // True new line
                MultiID.outL.WriteLine();
             }
@@ -1273,7 +1273,7 @@ namespace MyNamespace
          }
          logFile="";
 
-// Create and open new file and add any open error message to st
+// Get the log file name and open the file afresh for writing
          Calc.CalLFile(ref logFile);
          if(!ChkWrite(out MultiID.outL, logFile, ""))
          {
@@ -1281,10 +1281,10 @@ namespace MyNamespace
          }
 // Opened file for output OK
          MultiID.logg = true;
-         str1 = "Log file \"" + logFile + "\" Cleared " + clockOffSet;
+         logMsg = "Log file \"" + logFile + "\" Cleared " + timeStamp;
          if(!quiet)
          {
-            MultiID.WriteLn(str1);
+            MultiID.WriteLn(logMsg);
             WCurDir(logFile);
             MultiID.outL.WriteLine(Global.title + ", " + Global.version);
             if(Global.system != "") MultiID.outL.WriteLine("Run on: " + Global.system);
@@ -1292,7 +1292,7 @@ namespace MyNamespace
          }
          else
          {
-            MultiID.outL.WriteLine(str1);
+            MultiID.outL.WriteLine(logMsg);
             MultiID.outL.WriteLine(Global.title + ", " + Global.version);
             if(Global.system != "") MultiID.outL.WriteLine("Run on: " + Global.system);
             MultiID.outL.WriteLine();
@@ -1311,7 +1311,7 @@ namespace MyNamespace
       public static void AddCom(string st, string sP)
       {
       int i;
-      bool ok = false;
+      bool found = false;
 
       if(st == "") return;
 
@@ -1320,7 +1320,7 @@ namespace MyNamespace
       {
          if(st == comHL[i]) // Found it
          {
-            ok = true;
+            found = true;
             sP = comPF[i];
             for(; i < cComs; i++)
             {
@@ -1332,7 +1332,7 @@ namespace MyNamespace
       }
 
 // New command line
-      if(!ok)
+      if(!found)
       {
          cComs++;
          if(cComs > mComs)
@@ -1378,15 +1378,15 @@ namespace MyNamespace
                stx="";
                j = st.IndexOf(" ", 1);
                st=st.Substring(j+1);
-               bool history1=false;
+               bool endOfEntry=false;
                do // Read the command lines
                {
                   if(stx!="") stx+="\n";
                   stx+=st;
                   st=hisF.ReadLine();
                   if(st!=null && st.Length>3 && st.Substring(0,4)=="----")
-                     history1=true;
-               } while(st!=null && !history1);
+                     endOfEntry=true;
+               } while(st!=null && !endOfEntry);
                if(st!=null)
                {
                   AddCom(stx, c1);
@@ -1433,7 +1433,7 @@ namespace MyNamespace
          string rootData=System.Environment.CurrentDirectory.ToString();
          System.IO.Directory.SetCurrentDirectory(homeDir);
          DateTimePicker tempDate=new DateTimePicker();
-                  string tempSt=tempDate.Value.ToString();
+                  string timeStamp=tempDate.Value.ToString();
 
 // Back up any previous history file
 
@@ -1466,7 +1466,7 @@ namespace MyNamespace
             WCurDir(histFile);
             MultiID.Write("Writing all Commands to History file - Begin ... ");
          }
-         hisOF.WriteLine("History of Command Input - " + tempSt);
+         hisOF.WriteLine("History of Command Input - " + timeStamp);
          hisOF.WriteLine(Global.title + ", " + Global.version);
          if(Global.system != "") hisOF.WriteLine("Run on: " + Global.system);
          hisOF.WriteLine("");
@@ -1523,7 +1523,7 @@ namespace MyNamespace
          i = fName.IndexOf('.', j+1);
          if(i < 0 && ext != "") fName = fName + "." + ext;
 
-// Remove extensions after quotes if used wrongly
+// Cut the name at any ":." or "\." (an extension with no file name before it)
          i = fName.IndexOf(":.");
          if(i < 0) i = fName.IndexOf("\\.");
          if(i >= 0) fName = fName.Substring(0, i);
@@ -1716,8 +1716,7 @@ namespace MyNamespace
 // File exists
       if(!quiet) MultiID.WriteLn("Running code file \"" + fName + '"');
 // Adjust title and start running
-      RunForm fX=Global.objRunForm;
-      fX.AddToTitle(" \"" + fName + "\"");
+      Global.objRunForm.AddToTitle(" \"" + fName + "\"");
       st = "";
       try
       {
@@ -1730,8 +1729,7 @@ namespace MyNamespace
       }
       noChange=false;
       if(!quiet) MultiID.WriteDLn("File \"" + fName + "\" closed");
-      RunForm fX1=Global.objRunForm;
-      fX1.DelFromTitle(" \"" + fName + "\"");
+      Global.objRunForm.DelFromTitle(" \"" + fName + "\"");
 
       return true;
    }
@@ -1789,7 +1787,7 @@ namespace MyNamespace
 
 //////////////////////////////////////////////////////////////////
 
-// Method to replace i,j and i,ch with new string and a new char in that position
+// Methods to overwrite the characters of oldS from position i with newS, or the character at i with ch
 
       public static void ReplaceAt(ref string oldS, int i, string newS)
       {
@@ -1912,7 +1910,7 @@ namespace MyNamespace
          }
          nEulerI = nX;
          if(nEulerI < 4) nEulerI = 4;
-      k=(nEulerI + 1) / 2; // if nEulerI is odd, Euler numbers go up to E-1
+      k=(nEulerI + 1) / 2; // an odd nEulerI is rounded up to the next even index
       nEulerI = k*2;
 
 // Don't generate any if enough are already stored
@@ -2003,7 +2001,7 @@ namespace MyNamespace
 
 // Find out if its OK/not OK to set "fMB" (Mod base) to the zI value specified
 
-// Cannot set base zero since then division by zero would result
+// Returns false, and clears FMB, when zI is FMB itself
       public static bool FMBIok(int zI, out int fMBI)
       {
          LFindAdd("FMB", out fMBI);

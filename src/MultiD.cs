@@ -18,7 +18,7 @@ namespace MyNamespace
         /// <summary>
         /// Count of entries currently in use; every constructor starts it at 1.
         /// </summary>
-        public int N;   //array size
+        public int N;   //entries in use
         /// <summary>
         /// Capacity limit; in every constructor shown, V is allocated with M + 1 entries, one more
         /// than this value.
@@ -523,7 +523,7 @@ namespace MyNamespace
         /// Name used to identify the stored variable; the parameterless constructor sets it to an
         /// empty string.
         /// </summary>
-        public string Nm;   //name of vector
+        public string Nm;   //name of the variable
 
         public MultiN() { Nm = ""; }
         public MultiN(int nMaxI, string nm) : base(nMaxI) { Nm = nm; }

@@ -99,7 +99,7 @@ for(int r = 0;r < rs;r++)
        MultiID.SetToSI(x.E[r,c],z.E[r,c]);
        }
 } // end of SetTo
-/*  THIS IS ONLY HANDLING A DIAGONAL UNIFORM MATRIX */
+/*  Set z to the scalar x */
 public static void SetToSIM(MultiSI x,MultiJ z)
 {
 // Any element grid is dropped first so that z becomes a true scalar (Rs of zero); without this the
@@ -162,7 +162,7 @@ public static void RSubM(MultiJ x, MultiJ z)
   ChSM(x);
   } // end of RunningSubtract
 /*
-**  running subtract - z:= x - y
+**  subtract - z:= x - y
 */
 public static void SubM(MultiJ x,MultiJ y,MultiJ z)
 {
@@ -204,7 +204,7 @@ if(read < '0' || read > maxD[0])return false;
 if(read > '9' && read < 'A')return false;
 return true;
 }
-// one diagonal elements must clear first
+// Set z to the scalar d1, clearing any elements first
 public static void SetTo1J(int d1,MultiJ z)
 {
 if(z.Rs > 0) {z.E = new MultiSI[0,0];
@@ -275,7 +275,7 @@ public static void GetDbInJ(out double db, double low,double high,MultiJ z)
       ErrIncompatible();return;        // Fall out and hope for best
       }
   MultiID.GetDbInSI(out db,low,high,z);
-  } // end of GetDbInM
+  } // end of GetDbInJ
 public static void RAdd1M(int d1,MultiJ z)
   {
   if(z.Rs != 0)                        // test it has become a scalar
@@ -322,7 +322,7 @@ public static void WriteJ(RichTextBox outB,StreamWriter outF,MultiJ x,ref int to
      }
   // The global write flag is saved, cleared while braces and separators are written, and restored
   // at the end, so an aborted write still leaves it as it was.
-  bool bb = MultiID.writeBool;
+  bool saveWriteBool = MultiID.writeBool;
   MultiID.writeBool = false;
   MultiID.WriteT(outB,outF,"{",ref tot,width);
   int Rs = x.Rs;
@@ -349,7 +349,7 @@ public static void WriteJ(RichTextBox outB,StreamWriter outF,MultiJ x,ref int to
         }
     if(MultiID.muAbort)break;
     }
-  MultiID.writeBool = bb;
+  MultiID.writeBool = saveWriteBool;
   } // end of Write
 /***
 ** numeric operations
@@ -373,12 +373,12 @@ public static void Mul1M(MultiJ x,int d1,MultiJ z)
   {
   SetToM(x,z);
   RMul1M(d1,z);
-  } // end of RunningMultiply
+  } // end of Mul1M
 // run Diagonal
 public static void DiagonalM(MultiJ x,MultiJ z)
   {
   z &= Diagonal(x);
-  } // end of RunningMultiply
+  } // end of DiagonalM
 // Running multiply = z:= x * z
 public static void RMulM(MultiJ x,MultiJ z)
   {
@@ -394,7 +394,7 @@ public static void RSqM(MultiJ z)
 public static void RDivMF(MultiSI x,MultiJ z)
   {
   DivMF(z,x,z);
-  } // end of RunningMultiply
+  } // end of RDivMF
 public static void RDiv1M(int d1,MultiJ z)
   {
   // The int divisor is wrapped in a two-place scalar so that the shared scalar-divide path can be
@@ -402,12 +402,12 @@ public static void RDiv1M(int d1,MultiJ z)
   MultiSI d = new MultiSI(2);
   MultiID.SetTo1SI(d1, d);
   RDivMF(d,z);
-  } // end of RunningMultiply
+  } // end of RDiv1M
 public static void Div1M(MultiJ u,int d1,MultiJ z)
   {
   SetToM(u,z);
   RDiv1M(d1,z);
-  } // end of RunningMultiply
+  } // end of Div1M
 // Divide element by element, either side may be a scalar
 public static void DivM(MultiJ u,MultiJ d,MultiJ z)
   {
@@ -458,11 +458,11 @@ public static void DivM(MultiJ u,MultiJ d,MultiJ z)
   } // end of DivM
 public static void DivMF(MultiJ u,MultiSI d,MultiJ z)
   {
-  // The matrix is divided through the scalar conversion operator and then normalised, which drops
-  // the leading zeros left by the division.
+  // The cast selects MultiSI division, so only the scalar part of u is divided and &= makes z that
+  // scalar, dropping any elements; NormM then drops the leading zeros left by the division.
   z &= (MultiSI)u / d;
   NormM(z);
-  } // end of DivM
+  } // end of DivMF
 public static void RDivM(MultiJ d,MultiJ z)
 {
 DivM(z,d,z);
