@@ -323,10 +323,9 @@ namespace MyNamespace
 
 		private void menuPrint_Click (object sender, System.EventArgs e)
 		{
-			string helpStr = this.helpTextOut.Text;
 			// Printing reads from a fresh reader over the text as it is now, so it starts from the
 			// first line.
-			this.stringReader = new StringReader (helpStr);
+			this.stringReader = new StringReader (this.helpTextOut.Text);
 
 			this.printDialogHelp.Document = this.printDocumentHelp;
 			if (this.printDialogHelp.ShowDialog () ==
@@ -401,8 +400,7 @@ namespace MyNamespace
 				ev.HasMorePages = false;
 				// After the last page the reader is rebuilt from the full text, so the next print
 				// or preview starts again at the top.
-				string helpStr = this.helpTextOut.Text;
-				this.stringReader = new StringReader (helpStr);
+				this.stringReader = new StringReader (this.helpTextOut.Text);
 			}
 
 			myBrush.Dispose ();
@@ -411,10 +409,9 @@ namespace MyNamespace
 		private void menuPrintPreview_Click (object sender, System.EventArgs e)
 		{
 			try {
-				string helpStr = this.helpTextOut.Text;
 				// Preview uses its own fresh reader, so it does not carry on from an earlier
 				// print.
-				this.stringReader = new StringReader (helpStr);
+				this.stringReader = new StringReader (this.helpTextOut.Text);
 
 			 	this.printPreviewDialog.Document = this.printDocumentHelp;
 			 	this.printPreviewDialog.FormBorderStyle =
@@ -465,7 +462,7 @@ namespace MyNamespace
 		/// </summary>
 		public int FindMyText(string searchText, int searchStart, int searchEnd)
         {
-            int retName = -1;
+            int foundPos = -1;
 
             // Ensure that a search string and a valid starting point are specified.
             if (searchText.Length > 0 && searchStart >= 0)
@@ -478,12 +475,12 @@ namespace MyNamespace
                     // Determine whether the text was found in richTextOut.
                     if (indexToText >= 0)
                     {
-                        retName = indexToText;
+                        foundPos = indexToText;
                     }
                 }
             }
             // Return the index to the specified search text.
-            return retName;
+            return foundPos;
         }
         /// <summary>
         /// Same checks as FindMyText, but RichTextBoxFinds.Reverse returns the last match inside
@@ -491,7 +488,7 @@ namespace MyNamespace
         /// </summary>
         public int FindMyTextUp(string searchText, int searchStart, int searchEnd)
         {
-            int retName = -1;
+            int foundPos = -1;
 
             // Ensure that a search string and a valid starting point are specified.
             if (searchText.Length > 0 && searchStart >= 0)
@@ -505,12 +502,12 @@ namespace MyNamespace
                     // Determine whether the text was found in richTextOut.
                     if (indexToText >= 0)
                     {
-                        retName = indexToText;
+                        foundPos = indexToText;
                     }
                 }
             }
             // Return the index to the specified search text.
-            return retName;
+            return foundPos;
         }
 
 		private void buttonFind_Click(object sender, System.EventArgs e)

@@ -560,8 +560,8 @@ namespace MyNamespace
 			else if (n == 1)
 				richTextOut.SelectionStart = richTextOut.Text.Length;	// we are going down!
 			// Looks first for an unprotected entry (space flag), then a protected one ('#'); the
-			// top entry has no separator before it and is found by its number alone, 2 back to
-			// land on the flag.
+			// top entry has no separator before it and is found by its number alone. It starts
+			// the text, so 2 back gives -1, which the check below turns into 0, its flag.
 			int k = richTextOut.Text.IndexOf(	"----\n " + n + ": " );
 			if (k < 1)
 				k = richTextOut.Text.IndexOf(	"----\n#" + n + ": " );
@@ -580,7 +580,8 @@ namespace MyNamespace
 		{
 			if ((Common.cComs < 1) || (n<1) || (n>Common.cComs))
 				return;
-			// Protected entries are not deleted; the caret moves on to the next older entry.
+			// Protected entries are not deleted; the caret moves on to entry n + 1, the next
+			// newer one, listed above it.
 			if (Common.comPF[n] != " ")
 			{
 				//

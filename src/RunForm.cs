@@ -696,8 +696,9 @@ this.ResumeLayout(false);
     private void buttonCalculate_Click()
     {
         // The loop runs only when no calculation is active; if Common.running is already true, the
-        // click does nothing. After a SystemException the state is reset and the loop repeats, so
-        // Calculate runs again on the input text, which has already been cleared by then.
+        // click does nothing. After a SystemException the state is reset and the loop repeats on
+        // whatever the input now holds. It was cleared before Calculate, so unless something was
+        // typed during the run it is empty and the loop ends without calculating again.
         while (!Common.running)
         {
             try
@@ -776,7 +777,7 @@ this.ResumeLayout(false);
 		/// <summary>
 		/// Turns the raw command line into the first history entry. A leading quoted path becomes a
 		/// ChDir(...) command, and a leading file name accepted by Calc.GetFName goes in front of
-		/// the remaining arguments. Example: "C:\dir\" args gives ChDir(C:\dir\") args.
+		/// the remaining arguments. Example: "C:\dir\" args gives ChDir("C:\dir\") args.
 		/// </summary>
 		private static void GetParms(out String st)
     {
@@ -1133,9 +1134,9 @@ this.ResumeLayout(false);
 
 		private void richTextIn_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
 			if (e.KeyCode == System.Windows.Forms.Keys.PageUp) {
-				// PageUp moves to an older entry, but never past cComs. PageDown moves newer, and
-				// the Max below keeps the index at 1 or above. With cComs = 0 the index still
-				// becomes 1, but the text is not replaced.
+				// PageUp moves to a newer entry, but never past cComs, the newest. PageDown moves
+				// to an older one, and the Max below keeps the index at 1 or above. With cComs = 0
+				// the index still becomes 1, but the text is not replaced.
 				Common.iComs = Math.Min(Common.iComs + 1, Common.cComs);
 			// Only PageUp is marked handled, so the box still processes PageDown itself.
 			e.Handled = true;

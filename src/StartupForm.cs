@@ -19,8 +19,8 @@ namespace MyNamespace
 		private System.Windows.Forms.Timer timerStartup;
 
 		// startup menu
-		static bool bMaxCommands;		// default max ok
-		static bool bMaxDigits;			// default max ok
+		static bool bMaxCommands;		// max commands value in range
+		static bool bMaxDigits;			// max digits value in range
 		static int defaultCommands;
 		static int defaultDigits;	
 		static int maxCommands;
@@ -235,8 +235,7 @@ namespace MyNamespace
 		{
 			Global dummy = new Global();
 
-			// Arguments are joined into Global.command; the first one
-			// and any argument holding a space are quoted.
+			// Arguments are joined into Global.command.
 			string st2;
 			// The first argument is quoted when it starts like a drive path ("C:\...") or holds a
 			// space; later arguments only when they hold a space. Each piece is appended with a
@@ -293,18 +292,17 @@ namespace MyNamespace
 		//==============================================================
 		private void textBoxMaxDigits_TextChanged(object sender, System.EventArgs e)
 		{
-			string text = textBoxMaxDigits.Text;
-			string text2;
+			string trimmed;
 			
 			// trim any leading space
-			text2 = text.TrimStart(new char[] {' '});
+			trimmed = textBoxMaxDigits.Text.TrimStart(new char[] {' '});
 			// Assigning Text fires this handler again when the trimmed text differs; the nested
 			// call sees text without leading spaces, so the recursion is one level deep.
-			textBoxMaxDigits.Text = text2;
+			textBoxMaxDigits.Text = trimmed;
 
-			if (Global.IsInt32(text2))
+			if (Global.IsInt32(trimmed))
 			{
-				int value = Convert.ToInt32(text2);
+				int value = Convert.ToInt32(trimmed);
 				// Valid range is 1 to maxDigits inclusive; anything else, including empty or
 				// non-integer text, disables Run through SetFonts.
 				bMaxDigits = (1<=value) && (value <= maxDigits);
@@ -315,17 +313,17 @@ namespace MyNamespace
 			} // endif valid integer
 
 			// trim any final blanks
-			int i = text2.Length;
+			int i = trimmed.Length;
 			// Trailing spaces are trimmed after validation, so the check above already used the
-			// untrimmed text; the reassignment below re-runs this handler on the trimmed text, and
-			// the caret is put back at the end.
+			// text with its trailing spaces; the reassignment below re-runs this handler on the
+			// trimmed text, and the caret is put back at the end.
 			if (i>0)
 			{
-				if (text2[i-1]==' ')
+				if (trimmed[i-1]==' ')
 				{
-					text2 = text2.TrimEnd(new char[] {' '});
-					textBoxMaxDigits.Text = text2;
-					textBoxMaxDigits.SelectionStart = text2.Length;
+					trimmed = trimmed.TrimEnd(new char[] {' '});
+					textBoxMaxDigits.Text = trimmed;
+					textBoxMaxDigits.SelectionStart = trimmed.Length;
 				}
 			} // endif nonempty
 
@@ -335,16 +333,15 @@ namespace MyNamespace
 		//==============================================================
 		private void textBoxMaxCommands_TextChanged(object sender, System.EventArgs e)
 		{
-			string text = textBoxMaxCommands.Text;
-			string text2;
+			string trimmed;
 			
 			// trim any leading space
-			text2 = text.TrimStart(new char[] {' '});
-			textBoxMaxCommands.Text = text2;
+			trimmed = textBoxMaxCommands.Text.TrimStart(new char[] {' '});
+			textBoxMaxCommands.Text = trimmed;
 
-			if (Global.IsInt32(text2))
+			if (Global.IsInt32(trimmed))
 			{
-				int value = Convert.ToInt32(text2);
+				int value = Convert.ToInt32(trimmed);
 				// Valid range is 1 to maxCommands (100000) inclusive.
 				bMaxCommands = (1<=value) && (value <= maxCommands);
 			}
@@ -354,14 +351,14 @@ namespace MyNamespace
 			} // endif valid integer
 
 			// trim any final blanks
-			int i = text2.Length;
+			int i = trimmed.Length;
 			if (i>0)
 			{
-				if (text2[i-1]==' ')
+				if (trimmed[i-1]==' ')
 				{
-					text2 = text2.TrimEnd(new char[] {' '});
-					textBoxMaxCommands.Text = text2;
-					textBoxMaxCommands.SelectionStart = text2.Length;
+					trimmed = trimmed.TrimEnd(new char[] {' '});
+					textBoxMaxCommands.Text = trimmed;
+					textBoxMaxCommands.SelectionStart = trimmed.Length;
 				}
 			} // endif nonempty
 
