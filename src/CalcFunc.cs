@@ -143,10 +143,10 @@ namespace MyNamespace
             {
                 if((fn.counts >> a.Count & 1) == 0)
                 {
-                    string n = "";
+                    string expected = "";
                     for(int k = 0; k < 5; k++)
-                        if((fn.counts >> k & 1) != 0) n += (n == "" ? "" : " or ") + k;
-                    MultiID.MuWriteErr("Wrong number of arguments for " + name + ": " + a.Count + " given, " + n + " expected");
+                        if((fn.counts >> k & 1) != 0) expected += (expected == "" ? "" : " or ") + k;
+                    MultiID.MuWriteErr("Wrong number of arguments for " + name + ": " + a.Count + " given, " + expected + " expected");
                 }
                 else fn.F(a.ToArray(), zI);
             }

@@ -55,11 +55,11 @@ namespace MyNamespace
 			}
 		}
 
-		public static bool IsDouble(string sInt32)
+		public static bool IsDouble(string sDouble)
 		{
 			try
 			{
-				double tInt32 = double.Parse(sInt32);
+				double tDouble = double.Parse(sDouble);
 				return true;
 			}
 			catch
@@ -72,7 +72,7 @@ namespace MyNamespace
 		{
 			String s;
 			int i;
-			string j;
+			string result;
 			try
 			{
 				s = st;
@@ -91,14 +91,14 @@ namespace MyNamespace
 					}
 
 				}
-				j = s;
+				result = s;
 			}
 			catch
 			{
 				// Any exception yields an empty string instead of passing the error to the caller.
-				j = "";
+				result = "";
 			}
-			return j;
+			return result;
 		}
 
 		public static void GetAssemblyAttributes()
@@ -166,11 +166,10 @@ namespace MyNamespace
 			name2 = description;
 			author = copyright;
 			address= trademark;
-			string pText = title;
 			char[] delims = new char[] {' '};
 			// The title attribute must be present, since pName is taken from its first
 			// space-separated word.
-			string[] words = pText.Split(delims);
+			string[] words = title.Split(delims);
 			pName = words[0].ToString();
 		}
 
