@@ -668,16 +668,9 @@ this.ResumeLayout(false);
 			MultiID.WriteTLn2("Command line was: " + Global.command);
 			String st;
 			GetParms(out st);
-			// A run-time error is reported and undone as buttonCalculate_Click does; running is
-			// reset below.
+			// A run-time error is reported and undone as in buttonCalculate_Click.
 			try { Calculate(ref st); }
-			catch (System.SystemException exc) {
-				System.Windows.Forms.MessageBox.Show("Calc: Run-time error\n" + exc.Message + ", Memory used = "
-					+ System.GC.GetTotalMemory(false), Global.title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				MultiID.muAbort = true;
-				buttonSaveAll.Enabled = buttonRestoreAll.Enabled = menuItemRestart.Enabled = true;
-				Calc.Cleanup();
-			}
+			catch (System.SystemException exc) { ReportRunTimeError(exc); }
 		} /* End if */
 
 		Common.running = false;
@@ -716,26 +709,35 @@ this.ResumeLayout(false);
             }
             catch (System.SystemException exc)
             {
-                // The message reports memory in use, without forcing a collection, to help judge
-                // whether the failure came from running short of memory.
-                long memoryUsed = System.GC.GetTotalMemory(false);
-                string errMsg = exc.Message + ", Memory used = " + memoryUsed;
-                System.Windows.Forms.MessageBox.Show("Calc: Run-time error\n" + errMsg, Global.title,
-                    MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
-
-                MultiID.muAbort = true;
-                labelRunning.Text = "";
-                Common.running = false;
-                buttonSaveAll.Enabled = true;
-                buttonRestoreAll.Enabled = true;
-                menuItemRestart.Enabled = true;
-                // Calc.Cleanup is called only on failure; a normal run leaves cleanup to
-                // Common.RunCalc.
-                Calc.Cleanup();
+                ReportRunTimeError(exc);
                 continue;
             } // End try
             break;
         } // End while
+    }
+
+    /// <summary>
+    /// Shows a run-time error from Calculate and undoes the run's state: abort, buttons back on,
+    /// running off, temporaries cleaned up.
+    /// </summary>
+    private void ReportRunTimeError(System.SystemException exc)
+    {
+        // The message reports memory in use, without forcing a collection, to help judge
+        // whether the failure came from running short of memory.
+        long memoryUsed = System.GC.GetTotalMemory(false);
+        string errMsg = exc.Message + ", Memory used = " + memoryUsed;
+        System.Windows.Forms.MessageBox.Show("Calc: Run-time error\n" + errMsg, Global.title,
+            MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+
+        MultiID.muAbort = true;
+        labelRunning.Text = "";
+        Common.running = false;
+        buttonSaveAll.Enabled = true;
+        buttonRestoreAll.Enabled = true;
+        menuItemRestart.Enabled = true;
+        // Calc.Cleanup is called only on failure; a normal run leaves cleanup to
+        // Common.RunCalc.
+        Calc.Cleanup();
     }
 
     /// <summary>
